@@ -40,12 +40,11 @@ namespace Sage.DataMgmt.SqlVerifier.Internal
         {
             if (shouldPerformPreReqs())
             {
-                // A missing plugin fails the install check with the runtime failure text, since no
-                // separate install failure string is used here.
+                // A missing plugin fails the install check with the install failure text.
                 ISSVChecks ssvChecks = GetSSVSqlServerInterface();
                 if (ssvChecks != null) return ssvChecks.PerformPreReqChecks(this, this);
 
-                return SystemCheckResult.CreateFailResult(this, Strings.RuntimeCheckFailed);
+                return SystemCheckResult.CreateFailResult(this, Strings.PreReqInstallFailed);
             }
 
             // Reached only when prerequisites were skipped; enterprise mode is checked first so it
