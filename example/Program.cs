@@ -12,9 +12,10 @@ if (args.Length == 0 || !Enum.TryParse(args[0], true, out ExecutionContext conte
     return 2;
 }
 
+String[] arguments = args.Skip(1).ToArray();
 foreach (ISystemCheck check in new SystemCheckFactory().CreateSystemChecks())
 {
-    ISystemCheckResult result = check.Execute(context, args.Skip(1).ToArray());
+    ISystemCheckResult result = check.Execute(context, arguments);
     if (result != null)
         Console.WriteLine(check.Title + ": " + (result.Passed ? "passed" : "failed") + ": " + result.Message);
 }
