@@ -33,13 +33,18 @@ namespace Sage.DataMgmtCommon.Plugin
         public IServerPlugin CreateSqlServerPlugin()
         {
             String server = System.Environment.GetEnvironmentVariable("SQLVERIFIER_SERVER");
-            return String.IsNullOrEmpty(server) ? null : new SqlServerPlugin { m_server = server };
+            return String.IsNullOrEmpty(server) ? null : new SqlServerPlugin(server);
         }
     }
 
     internal sealed class SqlServerPlugin : IServerPlugin, ISSVChecks
     {
-        internal String m_server;
+        private readonly String m_server;
+
+        public SqlServerPlugin(String server)
+        {
+            m_server = server;
+        }
 
         public ISSVChecks CreateSSVChecks()
         {
